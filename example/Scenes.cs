@@ -186,6 +186,7 @@ public static class Scenes
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.parent = parent.transform;
+        if (parent != null) go.transform.rotation = parent.transform.rotation;
         go.transform.position = new Vector3(x, y, z);
         go.SetActive(shown);
         return go;
