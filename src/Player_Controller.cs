@@ -894,9 +894,9 @@ public class Player_Controller : MonoBehaviour {
 
     public void PlayerHit( int BulletDamage)
 	{
-		// Armor absorbs every hit until it falls below zero. Only after that does health take
+		// Armor absorbs every hit while any is left. Only after that does health take
 		// damage.
-		if (Player_Armor < 0)
+		if (Player_Armor <= 0)
 		{
 			// Game over is triggered on the first hit taken after health has dropped to 0 or
 			// below, not on the hit that drops it there.

@@ -12,7 +12,8 @@ public class EndTests : Play
     {
         Level(1, 1);
         Press("Player PlayerHit 200");
-        Press("Player PlayerHit 200");
+        Assert.Equal(-80, P.Player_Health);   // with no armour the first hit reaches health
+        Assert.Equal(0, PlayerPrefs.GetInt("Armor"));
         Assert.True(P.Soldier.activeSelf);
         Press("Player PlayerHit 200");
         Assert.False(P.Soldier.activeSelf);
@@ -74,7 +75,6 @@ public class EndTests : Play
     public void Stars_follow_the_health_left(int damage, int stars)
     {
         Level(1, 1);
-        Press("Player PlayerHit 1");
         Press("Player PlayerHit " + damage);
         Finish(1);
         Assert.Equal(stars, UI.Score_Stars.Count(s => s.activeSelf));
