@@ -4,8 +4,6 @@ using Xunit;
 
 public class EndTests : Play
 {
-    static Player_Controller P => Player_Controller.Instance;
-    static UI_Manager UI => UI_Manager.Instance;
 
     [Fact]
     public void Game_over_screen_follows_death_and_then_time_stops()

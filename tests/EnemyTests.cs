@@ -4,20 +4,8 @@ using Xunit;
 
 public class EnemyTests : Play
 {
-    static Player_Controller P => Player_Controller.Instance;
-    static UI_Manager UI => UI_Manager.Instance;
     static Enemy_Controller Enemy(int type) => GameObject.Find("Enemy" + type).GetComponent<Enemy_Controller>();
 
-    static void Shoot(int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            Press("Player ButtonFire_Pressed");
-            Wait(0.3f);
-            Press("Player ButtonFire_Released");
-        }
-        Wait(0.5f);
-    }
 
     [Fact]
     public void Bullets_hurt_an_enemy_and_the_hit_after_its_life_runs_out_kills_it()
@@ -26,13 +14,16 @@ public class EnemyTests : Play
         var enemy = Enemy(0);
         Wait(1);
         Shoot(1);
+        Wait(0.5f);
         Assert.Equal(35, enemy.Life);
         Shoot(3);
+        Wait(0.5f);
         Assert.Equal(-10, enemy.Life);
         Assert.False(enemy.Dead);
         Assert.Equal(5, UI.Goal.value);
 
         Shoot(1);
+        Wait(0.5f);
         Assert.True(enemy.Dead);
         Assert.True(enemy.DeadBody.activeSelf);
         Assert.False(enemy.DestroyedBody.activeSelf);

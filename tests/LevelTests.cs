@@ -4,8 +4,6 @@ using Xunit;
 
 public class LevelTests : Play
 {
-    static Player_Controller P => Player_Controller.Instance;
-    static UI_Manager UI => UI_Manager.Instance;
 
     [Theory]
     [InlineData(0, 20, 0, "Walk 20 metres through the enemy lines")]
@@ -32,20 +30,9 @@ public class LevelTests : Play
 
 public class PlayerTests : Play
 {
-    static Player_Controller P => Player_Controller.Instance;
-    static UI_Manager UI => UI_Manager.Instance;
     static string State(string name) => P.Soldier_Anim.GetCurrentAnimatorStateInfo(0).IsName(name) ? name : "other";
     static GameObject[] Bullets(string tag) => Engine.Objects.Where(g => g.name == "Bullet" && g.tag == tag).ToArray();
 
-    static void Shoot(int times)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            Press("Player ButtonFire_Pressed");
-            Wait(0.3f);
-            Press("Player ButtonFire_Released");
-        }
-    }
 
     [Fact]
     public void Walking_and_lanes()

@@ -15,6 +15,9 @@ public abstract class Play
         Game.Start();
     }
 
+    protected static Player_Controller P => Player_Controller.Instance;
+    protected static UI_Manager UI => UI_Manager.Instance;
+
     protected static void Press(string line) => Game.Line(line);
     protected static void Wait(float seconds) => Game.Wait(seconds);
 
@@ -26,5 +29,16 @@ public abstract class Play
         Press("Canvas Level_Btn " + level);
         Press("shop ShopPlay_Btn");
         Wait(0.2f);
+    }
+
+    // Pistol shots, one press each.
+    protected static void Shoot(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Press("Player ButtonFire_Pressed");
+            Wait(0.3f);
+            Press("Player ButtonFire_Released");
+        }
     }
 }
