@@ -42,7 +42,7 @@ public class EndTests : Play
     [InlineData(1, 0, 0, 0, "100")]    // first finish: the full reward
     [InlineData(2, 1, 1, 0, "150")]
     [InlineData(3, 2, 2, 150, "215")]  // score 150 pays 15 coins
-    [InlineData(1, 1, 2, 0, "37")]     // a replay pays a quarter
+    [InlineData(1, 2, 3, 150, "65")]   // a replay pays a quarter: 15 + 200 / 4
     public void Level_complete_unlocks_the_next_level_and_pays_the_reward(int mode, int level, int unlocked, int score, string coins)
     {
         PlayerPrefs.SetInt("UnlockedLevels" + mode, unlocked);

@@ -10,15 +10,16 @@ public class EnemyTests : Play
     [Fact]
     public void Bullets_hurt_an_enemy_and_the_hit_after_its_life_runs_out_kills_it()
     {
+        PlayerPrefs.SetInt("P_D", 2);
         Level(1, 2);
         var enemy = Enemy(0);
         Wait(1);
         Shoot(1);
         Wait(0.5f);
-        Assert.Equal(35, enemy.Life);
-        Shoot(3);
+        Assert.Equal(25, enemy.Life);
+        Shoot(1);
         Wait(0.5f);
-        Assert.Equal(-10, enemy.Life);
+        Assert.Equal(0, enemy.Life);
         Assert.False(enemy.Dead);
         Assert.Equal(5, UI.Goal.value);
 

@@ -121,7 +121,7 @@ public class PlayerTests : Play
 
     [Theory]
     [InlineData(0, 0, 2, "6/13", "4/15")]   // a full magazine's worth in reserve: topped up
-    [InlineData(5, 0, 10, "22/5", "12/15")] // a small reserve: all of it moves across
+    [InlineData(5, 0, 20, "17/0", "2/15")]  // a small reserve: all of it moves across
     public void Reload_tops_up_the_magazine_from_the_reserve(int magazineTier, int bulletsTier, int shots, string after, string before)
     {
         PlayerPrefs.SetInt("P_M", magazineTier);
