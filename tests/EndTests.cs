@@ -93,6 +93,7 @@ public class EndTests : Play
         Press("Canvas Resume_Btn");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(UI.InGameGUI.activeSelf);
+        Assert.False(UI.Pause_GUI.activeSelf);
         Press("Canvas Pause_Btn");
         Wait(1);
         Press("Canvas Resume_Btn");

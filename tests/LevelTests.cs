@@ -119,6 +119,25 @@ public class PlayerTests : Play
         Assert.Equal("6/15", UI.B_RB.text);
     }
 
+    [Fact]
+    public void Rifle_reloads_itself_when_its_magazine_runs_dry()
+    {
+        PlayerPrefs.SetInt("Secondary_Weapon", 2);
+        Level(1, 1);
+        Press("Player ButtonWepaonChange_Pressed");
+        Press("Player ButtonFire_Pressed");
+        Wait(3);
+        Assert.Equal("0/30", UI.B_RB.text);
+        Assert.True(UI.Sec_Reloading.gameObject.activeSelf);
+        Wait(3.6f);
+        Assert.Equal("18/12", UI.B_RB.text);
+        Press("Player ButtonFire_Pressed");
+        Wait(3);
+        Assert.Equal("0/12", UI.B_RB.text);
+        Wait(3.6f);
+        Assert.Equal("12/0", UI.B_RB.text);
+    }
+
     [Theory]
     [InlineData(0, 0, 2, "6/13", "4/15")]   // a full magazine's worth in reserve: topped up
     [InlineData(5, 0, 20, "17/0", "2/15")]  // a small reserve: all of it moves across
