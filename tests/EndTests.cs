@@ -108,7 +108,7 @@ public class EndTests : Play
         Assert.True(MainMenu.Instance != null && MainMenu.Instance.LevelSelection.activeSelf);
         Assert.Same(analytics, AnalyticsManager.Instance);
         Assert.Same(ads, GoogleMobileAdsImplement.Instance);
-        Assert.Single(Engine.Objects.Where(g => g.name == "Analytics"));
+        Assert.Single(Engine.Objects, g => g.name == "Analytics");
 
         Level(1, 1);
         Assert.True(UI != null && UI != ui);

@@ -49,12 +49,12 @@ public class EnemyTests : Play
         PlayerPrefs.SetInt("Medkit", 25);
         Level(1, 1);
         Wait(1);
-        Assert.Empty(Engine.Objects.Where(g => g.tag == "EnemyBullet"));
+        Assert.DoesNotContain(Engine.Objects, g => g.tag == "EnemyBullet");
         Press("Player ButtonRight_Pressed");
         Wait(0.5f);
         Press("Player ButtonRight_Released");
         Wait(0.3f);
-        Assert.Single(Engine.Objects.Where(g => g.tag == "EnemyBullet"));
+        Assert.Single(Engine.Objects, g => g.tag == "EnemyBullet");
         for (int i = 0; i < 200 && P.Player_Armor >= 0; i++) Wait(0.02f);
         Assert.Equal(145, P.Player_Health);
         Assert.Equal(7 - 3 * 3, P.Player_Armor);

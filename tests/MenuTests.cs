@@ -175,13 +175,13 @@ public class MenuTests : Play
     public void Xml_loaders_log_the_served_files_and_nothing_for_a_missing_one()
     {
         string gamePlay = "Level\nEnemy\nReward\n", progression = "Level1\nMode\nD\n";
-        Assert.Contains(Load(new[] { "/XMLDATA.xml", "/LevelProgression.xml" }), new[] { gamePlay + progression, progression + gamePlay });
-        Assert.Equal("", Load(new string[0]));
+        Assert.Contains(Load(new[] { "/XMLDATA.xml", "/LevelProgression.xml" }, 6), new[] { gamePlay + progression, progression + gamePlay });
+        Assert.Equal("", Load(new string[0], 0));
     }
 
     // Serves the named files on 127.0.0.1 (every other path is missing) and returns what the
     // menu's loaders log once both have been answered.
-    static string Load(string[] served)
+    static string Load(string[] served, int lines)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -217,14 +217,17 @@ public class MenuTests : Play
         {
             Engine.Reset();
             Game.Start();
-            for (int i = 0; i < 500 && answered < 2; i++) { Wait(0.02f); Thread.Sleep(10); }
-            for (int i = 0; i < 50; i++) { Wait(0.02f); Thread.Sleep(2); }
+            for (int i = 0; i < 500 && (answered < 2 || Logged(log).Count(c => c == '\n') < lines); i++) { Wait(0.02f); Thread.Sleep(10); }
+            for (int i = 0; i < 20; i++) { Wait(0.02f); Thread.Sleep(10); }
         }
         finally
         {
             Console.SetOut(console);
             listener.Stop();
         }
-        return string.Join("", log.ToString().Split('\n').Where(l => l != "" && !l.StartsWith("Ad failed")).Select(l => l + "\n"));
+        return Logged(log);
     }
+
+    static string Logged(StringWriter log) =>
+        string.Join("", log.ToString().Split('\n').Where(l => l != "" && !l.StartsWith("Ad failed")).Select(l => l + "\n"));
 }
