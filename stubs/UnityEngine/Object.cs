@@ -128,8 +128,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                var result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-                if (result is IEnumerator routine) StartCoroutine(routine);
+                m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
