@@ -74,7 +74,7 @@ public static class Scenes
         }
         Obj("Bip001 R Foot", soldier, 0.2f, 0.3f).AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
         pc.Gernade = Obj("Gernade", soldier, 0.3f, 1.5f, shown: false);
-        Obj("PlayerBody", player, 0, 1).AddComponent<BoxCollider>().size = new Vector3(0.6f, 2, 0.6f);
+        Obj("PlayerBody", soldier, 0, 1).AddComponent<BoxCollider>().size = new Vector3(0.6f, 2, 0.6f);
         pc.grenadePosition = Obj("GrenadeMarker", player, 3, 2);
         pc.DeadBody = Obj("DeadBody", player, shown: false);
         pc.StartPosition = Obj("StartPosition");

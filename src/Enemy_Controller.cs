@@ -92,7 +92,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 50;
 		          BulletDamage = 3;
 		          AnimSpeed = 1f;
-		          PistolMuzzleFlash = GameObject.FindWithTag ("Enemy_MuzzleFlash");
+		          foreach (Transform Flash in EnemyWeapon [0].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") PistolMuzzleFlash = Flash.gameObject;
 		          PistolMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -125,7 +125,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          BulletDamage = 7;
 		          AnimSpeed = 0.8f;
-		          RifleMuzzleFlash = GameObject.FindWithTag ("Enemy_MuzzleFlash");
+		          foreach (Transform Flash in EnemyWeapon [2].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -142,7 +142,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          Fire       = 2;
 		          BulletDamage = 8;
-		          RifleMuzzleFlash = GameObject.FindWithTag ("Enemy_MuzzleFlash");
+		          foreach (Transform Flash in EnemyWeapon [3].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -159,7 +159,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          BulletDamage = 10;
 		          AnimSpeed = 1.2f;
-		          RifleMuzzleFlash = GameObject.FindWithTag ("Enemy_MuzzleFlash"); 
+		          foreach (Transform Flash in EnemyWeapon [4].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -208,7 +208,7 @@ public class Enemy_Controller : MonoBehaviour
 		
          PlayerBodyRuntime = GameObject.Find("PlayerBody");
 
-         if (!Dead && PlayerBodyRuntime.name == "PlayerBody") {
+         if (!Dead && PlayerBodyRuntime != null) {
                Detected();
            }
 
@@ -329,7 +329,7 @@ public class Enemy_Controller : MonoBehaviour
 
     public void Call_Player_Pistol_Muzzle ()
     {
-		   if (!Dead && PlayerBodyRuntime.name == "PlayerBody") {
+		   if (!Dead && PlayerBodyRuntime != null) {
 				if (PistolMuzzleFlash != null) {
 					PistolMuzzleFlash.SetActive (true);
 				}
@@ -356,7 +356,7 @@ public class Enemy_Controller : MonoBehaviour
 
     public void Call_Player_Rifle_Muzzle ()
     {
-          if (!Dead && PlayerBodyRuntime.name == "PlayerBody") {
+          if (!Dead && PlayerBodyRuntime != null) {
               RifleMuzzleFlash.SetActive (true);
               GameObject Blt = Instantiate (Bullet, EnemyNosel.transform.position, Quaternion.identity) as GameObject;
 

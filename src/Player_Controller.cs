@@ -561,9 +561,10 @@ public class Player_Controller : MonoBehaviour {
 
     IEnumerator Relaoding_Gun()
     {
+        int Weapon = Soldier_Anim.GetInteger("Weapon");
         yield return new WaitForSeconds(Reload);
 
-        if (PG_Reload)
+        if (PG_Reload && Weapon == 1)
         {
             // The magazine is topped up from the reserve. For example, a magazine of 12 with 5
             // loaded and 40 remaining ends at 12 loaded and 33 remaining. When the reserve is too
@@ -594,7 +595,7 @@ public class Player_Controller : MonoBehaviour {
             gameObject.GetComponent<AudioSource>().PlayOneShot(ReloadSound[0]);
 
         }
-        if (SG_Reload)
+        if (SG_Reload && Weapon == 2)
         {
             if (Sec_Weapon_Magazine <= Sec_Remaning_Bullets)
             {
@@ -627,9 +628,9 @@ public class Player_Controller : MonoBehaviour {
             gameObject.GetComponent<AudioSource>().PlayOneShot(ReloadSound[Player_Sec_Weapon]);
         }
 
-        // Both reload flags are cleared together, whichever weapon was reloading.
-        PG_Reload = false;
-        SG_Reload = false;
+        // Only the flag of the weapon this reload was started for is cleared.
+        if (Weapon == 1) PG_Reload = false;
+        if (Weapon == 2) SG_Reload = false;
 
 
         UIManager.Bullet_Counter();

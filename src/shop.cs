@@ -122,6 +122,7 @@ public class shop : MonoBehaviour
 		}
 		else
 		{
+			Check_Weapon_Status();
 			FirstTimeWarning.SetActive(true);
 			// Only the first three inventory buttons are locked during onboarding.
 			// Equip_Secondary_Weapon unlocks the same three.
@@ -204,7 +205,6 @@ public class shop : MonoBehaviour
 		Active_Btns[0].SetActive(true);
 		OtherObjects[0].SetActive(true);
 
-		MainMenu.Instance.Btn_Sound();
 		Btn_Sound();
 
 		// Analytics Management Calls
@@ -285,7 +285,6 @@ public class shop : MonoBehaviour
 		AlreadyEquip_PopUp.SetActive(false);
 
 		Coins_Btn();
-		Btn_Sound();
 	}
 
 	public void Left_Btn()

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,7 +19,12 @@ public class EndTests : Play
         Assert.False(P.Soldier.activeSelf);
         Assert.True(P.DeadBody.activeSelf);
         Assert.False(UI.InGameGUI.activeSelf);
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
         Wait(3.4f);
+        Console.SetOut(console);
+        Assert.DoesNotContain("Exception", log.ToString());   // the enemies stop once the body they aim at is gone
         Assert.False(UI.GameOver_GUI.activeSelf);
         Wait(0.2f);
         Assert.True(UI.GameOver_GUI.activeSelf);

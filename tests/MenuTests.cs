@@ -54,6 +54,11 @@ public class MenuTests : Play
         Assert.Equal(1, PlayerPrefs.GetInt("FirstTime"));
         Assert.False(Shop.PriceBtn[0].activeSelf);
 
+        Game.Start();   // started again before a secondary is equipped: the pistol stays bought
+        OpenStore(4500, 1);
+        Assert.False(Shop.Weapons[0].transform.Find("Buy").gameObject.activeSelf);
+        Assert.True(Shop.Weapon_Equpped[0].activeSelf);
+
         Press("shop Right_Btn");
         Press("shop Buy_Weapon");
         Assert.Equal(0, PlayerPrefs.GetInt("TotalCoins"));

@@ -57,6 +57,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public T[] GetComponentsInChildren<T>(bool includeInactive) =>
+            (includeInactive || activeInHierarchy ? components.OfType<T>() : Enumerable.Empty<T>())
+            .Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
+
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
