@@ -24,7 +24,6 @@ public class GameManager : MonoBehaviour {
 	public GameObject[] DeadBody_Weapons;
 
 	int Score;
-	int Kills;
 	float Played_Time;
 	Vector3 StartPosition;
 
@@ -75,7 +74,6 @@ public class GameManager : MonoBehaviour {
 
 	public void Proceed()
 	{
-		Kills++;
 		if (Levelmode[Level_No] == "KC")
 		{
 			UI_Manager.Instance.Goal.value -= 1;
