@@ -35,7 +35,7 @@ public class shop : MonoBehaviour
 	/// it selects the weapon's entry in the Weapons arrays, the W_*_Upgrade keys and the price
 	/// table.
 	/// </summary>
-	int num = 0;
+	int WeaponNo = 0;
 	int count = 0;
 	public GameObject[] Weapons;
 	public GameObject[] Weapon_Equpped;
@@ -72,7 +72,7 @@ public class shop : MonoBehaviour
 	public Text[] U_Prices;
 
 	/// <summary>
-	/// These keys are parallel to the Weapons order. Entry num holds the stored upgrade level, from
+	/// These keys are parallel to the Weapons order. Entry WeaponNo holds the stored upgrade level, from
 	/// 0 to 5, of that weapon's stat.
 	/// </summary>
 	string[] W_D_Upgrade = { "P_D", "M4A1_D", "AK47_D", "AK5C_D", "M60E4_D" };
@@ -290,15 +290,15 @@ public class shop : MonoBehaviour
 	public void Left_Btn()
 	{
 		// Switching weapons hides every weapon first and then rebuilds the status, price and
-		// upgrade bars for the new num. Order matters here: bars must be cleared before
+		// upgrade bars for the new WeaponNo. Order matters here: bars must be cleared before
 		// Weapons_Upgrade_Status reactivates up to the new level, or the previous weapon's bars
 		// would remain visible.
-		if (num > 0)
+		if (WeaponNo > 0)
 		{
 			CloseOther_Weapons();
 
-			num--;
-			Weapons[num].SetActive(true);
+			WeaponNo--;
+			Weapons[WeaponNo].SetActive(true);
 
 			Check_Weapon_Status();
 			CloseOthers_Upgrade_Status();
@@ -311,12 +311,12 @@ public class shop : MonoBehaviour
 
 	public void Right_Btn()
 	{
-		if (num < 4)
+		if (WeaponNo < 4)
 		{
 			CloseOther_Weapons();
 
-			num++;
-			Weapons[num].SetActive(true);
+			WeaponNo++;
+			Weapons[WeaponNo].SetActive(true);
 
 			Check_Weapon_Status();
 			CloseOthers_Upgrade_Status();
@@ -335,19 +335,19 @@ public class shop : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This refreshes the buy, equip and upgrade controls for num from its ownership flag. The
+	/// This refreshes the buy, equip and upgrade controls for WeaponNo from its ownership flag. The
 	/// pistol counts as equipped once owned. For other weapons, Close_OtherEquipped decides between
 	/// the equipped marker and the equip button.
 	/// </summary>
 	public void Check_Weapon_Status()
 	{
-		switch (num)
+		switch (WeaponNo)
 		{
 			case 0:
 				if (PlayerPrefs.GetInt("Pistol", 0) == 1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Weapon_Equpped[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapon_Equpped[WeaponNo].SetActive(true);
 					Active_Weapon_Upgrades_Btn();
 				}
 				else
@@ -359,7 +359,7 @@ public class shop : MonoBehaviour
 			case 1:
 				if (PlayerPrefs.GetInt("M4", 0) == 1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -372,7 +372,7 @@ public class shop : MonoBehaviour
 			case 2:
 				if (PlayerPrefs.GetInt("AK", 0) == 1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -385,7 +385,7 @@ public class shop : MonoBehaviour
 			case 3:
 				if (PlayerPrefs.GetInt("AKC", 0) == 1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -398,7 +398,7 @@ public class shop : MonoBehaviour
 			case 4:
 				if (PlayerPrefs.GetInt("MG", 0) == 1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -447,15 +447,15 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Buy_Weapon()
 	{
-		switch (num)
+		switch (WeaponNo)
 		{
 			case 0:
 				if (PlayerPrefs.GetInt("TotalCoins", 0) >= 1500)
 				{
 					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - 1500);
 					PlayerPrefs.SetInt("Pistol", 1);
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Weapon_Equpped[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapon_Equpped[WeaponNo].SetActive(true);
 
 					for (int i = 0; i <= 1; i++)
 					{
@@ -481,8 +481,8 @@ public class shop : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - 4500);
 					PlayerPrefs.SetInt("M4", 1);
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -498,8 +498,8 @@ public class shop : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - 18000);
 					PlayerPrefs.SetInt("AK", 1);
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -515,8 +515,8 @@ public class shop : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - 29575);
 					PlayerPrefs.SetInt("AKC", 1);
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -532,8 +532,8 @@ public class shop : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - 66000);
 					PlayerPrefs.SetInt("MG", 1);
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -550,16 +550,16 @@ public class shop : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stored "Secondary_Weapon" value equals num, from 1 to 4. Slot 0 has no case, so the
+	/// The stored "Secondary_Weapon" value equals WeaponNo, from 1 to 4. Slot 0 has no case, so the
 	/// pistol cannot be chosen. The first equip during onboarding finishes the guide and unlocks
 	/// the store. Only slot 1 also dismisses the second arrow.
 	/// </summary>
 	public void Equip_Secondary_Weapon()
 	{
-		switch (num)
+		switch (WeaponNo)
 		{
 			case 1:
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon", 1);
 
 				if (PlayerPrefs.GetInt("FirstTime", 0) < 2)
@@ -581,7 +581,7 @@ public class shop : MonoBehaviour
 				}					
 				break;
 			case 2:
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon", 2);
 
 				if (PlayerPrefs.GetInt("FirstTime", 0) < 2)
@@ -597,7 +597,7 @@ public class shop : MonoBehaviour
 				}					
 				break;
 			case 3:
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon", 3);
 
 				if (PlayerPrefs.GetInt("FirstTime", 0) < 2)
@@ -613,7 +613,7 @@ public class shop : MonoBehaviour
 				}					
 				break;
 			case 4:
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon", 4);
 
 				if (PlayerPrefs.GetInt("FirstTime", 0) < 2)
@@ -639,54 +639,54 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Close_OtherEquipped()
 	{
-		if (PlayerPrefs.GetInt("Secondary_Weapon", 0) == num)
+		if (PlayerPrefs.GetInt("Secondary_Weapon", 0) == WeaponNo)
 		{
-			Weapon_Equpped[num].SetActive(true);
+			Weapon_Equpped[WeaponNo].SetActive(true);
 		}
 		else
 		{
-			Weapon_Equpped[num].SetActive(false);
-			Equip_Weapon[num].SetActive(true);
+			Weapon_Equpped[WeaponNo].SetActive(false);
+			Equip_Weapon[WeaponNo].SetActive(true);
 		}
 	}
 	
 	/// <summary>
-	/// This must run whenever num or a stored level changes. The four price fields are read by the
+	/// This must run whenever WeaponNo or a stored level changes. The four price fields are read by the
 	/// upgrade handlers and by Weapons_Upgrade_Status.
 	/// </summary>
 	public void Assign_Upgrade_Prices()
 	{
-		switch(num)
+		switch(WeaponNo)
 		{
             case 0:
-                WeaponsDamagePrice = P_U[PlayerPrefs.GetInt(W_D_Upgrade[num], 0)];
-                WeaponsMagazinePrice = P_U[PlayerPrefs.GetInt(W_M_Upgrade[num], 0)];
-                WeaponsReloadingPrice = P_U[PlayerPrefs.GetInt(W_R_Upgrade[num], 0)];
-                WeaponsBulletsPrice = P_U[PlayerPrefs.GetInt(W_B_Upgrade[num], 0)];
+                WeaponsDamagePrice = P_U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0)];
+                WeaponsMagazinePrice = P_U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0)];
+                WeaponsReloadingPrice = P_U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0)];
+                WeaponsBulletsPrice = P_U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0)];
                 break;
             case 1:
-                WeaponsDamagePrice = S_M4U[PlayerPrefs.GetInt(W_D_Upgrade[num], 0)];
-                WeaponsMagazinePrice = S_M4U[PlayerPrefs.GetInt(W_M_Upgrade[num], 0)];
-                WeaponsReloadingPrice = S_M4U[PlayerPrefs.GetInt(W_R_Upgrade[num], 0)];
-                WeaponsBulletsPrice = S_M4U[PlayerPrefs.GetInt(W_B_Upgrade[num], 0)];
+                WeaponsDamagePrice = S_M4U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0)];
+                WeaponsMagazinePrice = S_M4U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0)];
+                WeaponsReloadingPrice = S_M4U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0)];
+                WeaponsBulletsPrice = S_M4U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0)];
                 break;
             case 2:
-                WeaponsDamagePrice = S_AKU[PlayerPrefs.GetInt(W_D_Upgrade[num], 0)];
-                WeaponsMagazinePrice = S_AKU[PlayerPrefs.GetInt(W_M_Upgrade[num], 0)];
-                WeaponsReloadingPrice = S_AKU[PlayerPrefs.GetInt(W_R_Upgrade[num], 0)];
-                WeaponsBulletsPrice = S_AKU[PlayerPrefs.GetInt(W_B_Upgrade[num], 0)];
+                WeaponsDamagePrice = S_AKU[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0)];
+                WeaponsMagazinePrice = S_AKU[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0)];
+                WeaponsReloadingPrice = S_AKU[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0)];
+                WeaponsBulletsPrice = S_AKU[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0)];
                 break;
             case 3:
-                WeaponsDamagePrice = S_AKCU[PlayerPrefs.GetInt(W_D_Upgrade[num], 0)];
-                WeaponsMagazinePrice = S_AKCU[PlayerPrefs.GetInt(W_M_Upgrade[num], 0)];
-                WeaponsReloadingPrice = S_AKCU[PlayerPrefs.GetInt(W_R_Upgrade[num], 0)];
-                WeaponsBulletsPrice = S_AKCU[PlayerPrefs.GetInt(W_B_Upgrade[num], 0)];
+                WeaponsDamagePrice = S_AKCU[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0)];
+                WeaponsMagazinePrice = S_AKCU[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0)];
+                WeaponsReloadingPrice = S_AKCU[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0)];
+                WeaponsBulletsPrice = S_AKCU[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0)];
                 break;
             case 4:
-                WeaponsDamagePrice = S_M6U[PlayerPrefs.GetInt(W_D_Upgrade[num], 0)];
-                WeaponsMagazinePrice = S_M6U[PlayerPrefs.GetInt(W_M_Upgrade[num], 0)];
-                WeaponsReloadingPrice = S_M6U[PlayerPrefs.GetInt(W_R_Upgrade[num], 0)];
-                WeaponsBulletsPrice = S_M6U[PlayerPrefs.GetInt(W_B_Upgrade[num], 0)];
+                WeaponsDamagePrice = S_M6U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0)];
+                WeaponsMagazinePrice = S_M6U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0)];
+                WeaponsReloadingPrice = S_M6U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0)];
+                WeaponsBulletsPrice = S_M6U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0)];
                 break;
         }
 	}
@@ -697,10 +697,10 @@ public class shop : MonoBehaviour
 		{
 			// At level 5 the price is 0, so the coin check always passes. The level guard then
 			// keeps both coins and level unchanged.
-			if (PlayerPrefs.GetInt(W_D_Upgrade[num], 0) < 5)
+			if (PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0) < 5)
 			{
                 PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - WeaponsDamagePrice);
-                PlayerPrefs.SetInt(W_D_Upgrade[num], PlayerPrefs.GetInt(W_D_Upgrade[num], 0) + 1);
+                PlayerPrefs.SetInt(W_D_Upgrade[WeaponNo], PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0) + 1);
             }		
 			
 			Assign_Upgrade_Prices();
@@ -719,10 +719,10 @@ public class shop : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("TotalCoins", 0) >= WeaponsMagazinePrice)
 		{
-			if (PlayerPrefs.GetInt(W_M_Upgrade[num], 0) < 5)
+			if (PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0) < 5)
 			{
 				PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - WeaponsMagazinePrice);
-				PlayerPrefs.SetInt(W_M_Upgrade[num], PlayerPrefs.GetInt(W_M_Upgrade[num], 0) + 1);
+				PlayerPrefs.SetInt(W_M_Upgrade[WeaponNo], PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0) + 1);
 			}
 
 			Assign_Upgrade_Prices();
@@ -741,10 +741,10 @@ public class shop : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("TotalCoins", 0) >= WeaponsReloadingPrice)
 		{
-			if (PlayerPrefs.GetInt(W_R_Upgrade[num], 0) < 5)
+			if (PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0) < 5)
 			{
 				PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - WeaponsReloadingPrice);
-				PlayerPrefs.SetInt(W_R_Upgrade[num], PlayerPrefs.GetInt(W_R_Upgrade[num], 0) + 1);
+				PlayerPrefs.SetInt(W_R_Upgrade[WeaponNo], PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0) + 1);
 			}
 			
 			Assign_Upgrade_Prices();
@@ -763,10 +763,10 @@ public class shop : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("TotalCoins", 0) >= WeaponsBulletsPrice)
 		{
-			if (PlayerPrefs.GetInt(W_B_Upgrade[num], 0) < 5)
+			if (PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0) < 5)
 			{
 				PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) - WeaponsBulletsPrice);
-				PlayerPrefs.SetInt(W_B_Upgrade[num], PlayerPrefs.GetInt(W_B_Upgrade[num], 0) + 1);
+				PlayerPrefs.SetInt(W_B_Upgrade[WeaponNo], PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0) + 1);
 			}
 
 			Assign_Upgrade_Prices();
@@ -786,7 +786,7 @@ public class shop : MonoBehaviour
     {
 		// Level n activates bars 0 to n. This only turns bars on, so CloseOthers_Upgrade_Status
 		// must run first when switching weapons.
-		for (int i = 0; i <= PlayerPrefs.GetInt(W_D_Upgrade[num], 0); i++)
+		for (int i = 0; i <= PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo], 0); i++)
 		{
 			if (i >= 0)
 			{
@@ -794,7 +794,7 @@ public class shop : MonoBehaviour
 			}
 		}
 
-		for (int i = 0; i <= PlayerPrefs.GetInt(W_M_Upgrade[num], 0); i++)
+		for (int i = 0; i <= PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo], 0); i++)
 		{
 			if (i >= 0)
 			{
@@ -802,7 +802,7 @@ public class shop : MonoBehaviour
 			}
 		}
 
-		for (int i = 0; i <= PlayerPrefs.GetInt(W_R_Upgrade[num], 0); i++)
+		for (int i = 0; i <= PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo], 0); i++)
 		{
 			if (i >= 0)
 			{
@@ -810,7 +810,7 @@ public class shop : MonoBehaviour
 			}
 		}
 
-		for (int i = 0; i <= PlayerPrefs.GetInt(W_B_Upgrade[num], 0); i++)
+		for (int i = 0; i <= PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo], 0); i++)
 		{
 			if (i >= 0)
 			{
