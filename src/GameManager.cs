@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour {
 	void Level_Finished()
 	{
 		UI_Manager.Instance.LevelFinshed_Check = true;
-		UI_Manager.Instance.LevelFinsihed(Score, Score / 10);
+		UI_Manager.Instance.LevelFinished(Score, Score / 10);
 	}
 
 	public void Call_Admob_HideBanner()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The menu's canvas: the mode and level choice, which open the store, and the mission text of each
 /// level that the level's HUD shows. A level is open in a mode once the levels before it are
-/// finished ("UnlockedLevels" + mode, kept by UI_Manager.LevelFinsihed).
+/// finished ("UnlockedLevels" + mode, kept by UI_Manager.LevelFinished).
 /// </summary>
 public class MainMenu : MonoBehaviour {
 

@@ -65,7 +65,7 @@ public class UI_Manager : MonoBehaviour {
 
 
 
-    int num;
+    int Stars;
 	int Reward_Coins;
 	public AudioClip GameOver_Sound;
 	public AudioClip GameComplete_Sound;
@@ -296,7 +296,7 @@ public class UI_Manager : MonoBehaviour {
         }
         GameManager.Instance.Call_Admob_Banner();
     }
-    public void LevelFinsihed(int Score, int Coins)
+    public void LevelFinished(int Score, int Coins)
     {
 		GameManager.Instance.gameObject.GetComponent<AudioSource>().PlayOneShot(GameComplete_Sound);
         Radar_Cam.SetActive(false);
@@ -308,28 +308,28 @@ public class UI_Manager : MonoBehaviour {
 		Reward_Coins = Coins;
         // Stars come from remaining health: above 20 up to 30 gives 1, up to 50 gives 2, above 50
         // gives 3. The key joins mode and level, so mode 1 level 3 gives "1Level3", and it is
-        // overwritten on every finish. At 20 or below nothing is saved and num keeps its earlier
+        // overwritten on every finish. At 20 or below nothing is saved and Stars keeps its earlier
         // value.
         if (Life.value > 20 && Life.value <= 30)
         {
             PlayerPrefs.SetInt(PlayerPrefs.GetInt("LevelMode", 0) + "Level" + PlayerPrefs.GetInt("LevelNo", 0), 1);
-            num = 1;
+            Stars = 1;
         }
         else if (Life.value > 30 && Life.value <= 50)
         {
             PlayerPrefs.SetInt(PlayerPrefs.GetInt("LevelMode", 0) + "Level" + PlayerPrefs.GetInt("LevelNo", 0), 2);
-            num = 2;
+            Stars = 2;
         }
         else if (Life.value > 50)
         {
             PlayerPrefs.SetInt(PlayerPrefs.GetInt("LevelMode", 0) + "Level" + PlayerPrefs.GetInt("LevelNo", 0), 3);
-            num = 3;
+            Stars = 3;
         }
 
-        if (num > 0)
+        if (Stars > 0)
         {
             // Score_Stars needs at least three entries.
-            for (int n = 1; n <= num; n++)
+            for (int n = 1; n <= Stars; n++)
             {
                 Score_Stars[n - 1].SetActive(true);
             }
