@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class Enemy_Controller : MonoBehaviour
 {
-    #region Variable Deceleration
+    #region Variable Declaration
 
        private Animator Enemy_Anim;
        public GameObject Enemy_Body;
@@ -57,7 +57,7 @@ public class Enemy_Controller : MonoBehaviour
     #endregion
 
 
-    #region Estartup
+    #region Startup
 
        void Start ()
        {
@@ -176,9 +176,9 @@ public class Enemy_Controller : MonoBehaviour
     {
         // The int overload excludes 2, so only Head[0] or Head[1] is used; the dead model gets the
         // same head so the swap matches.
-        var HeadIndex = GameManager.Instance.Head[Random.Range(0, 2)];
-        Model.GetComponent<Renderer>().materials[0].SetTexture ("_MainTex", HeadIndex);
-        DeadModel.GetComponent<Renderer>().materials[0].SetTexture ("_MainTex", HeadIndex);
+        var HeadTexture = GameManager.Instance.Head[Random.Range(0, 2)];
+        Model.GetComponent<Renderer>().materials[0].SetTexture ("_MainTex", HeadTexture);
+        DeadModel.GetComponent<Renderer>().materials[0].SetTexture ("_MainTex", HeadTexture);
 
         // Body textures are indexed by EnemyType, so Body needs one entry for each type 0 to 4.
         Model.GetComponent<Renderer>().materials[2].SetTexture("_MainTex", GameManager.Instance.Body[EnemyType]);
