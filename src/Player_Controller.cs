@@ -501,17 +501,17 @@ public class Player_Controller : MonoBehaviour {
 
     }
 
-	public void GernadeThrowing()
+	public void GrenadeThrowing()
     {
         this.Gernade.SetActive(true);
     }
-	public void GernadeStopThrowing()
+	public void GrenadeStopThrowing()
     {
         // The throw direction is the offset from the player to the grenade marker, unnormalized,
         // so its length scales the force of 80.
         Vector3 direction = grenadePosition.transform.position - gameObject.transform.position;
-        GameObject CreatedGernade = Instantiate(ThrowingGernade, Gernade.transform.position, Quaternion.identity) as GameObject;
-        CreatedGernade.GetComponent<Rigidbody>().AddForce(direction * 80);
+        GameObject CreatedGrenade = Instantiate(ThrowingGernade, Gernade.transform.position, Quaternion.identity) as GameObject;
+        CreatedGrenade.GetComponent<Rigidbody>().AddForce(direction * 80);
         GernadeThrow = true;
         Gernade.SetActive(false);
     }
@@ -554,12 +554,12 @@ public class Player_Controller : MonoBehaviour {
 
         // The coroutine starts even when no reload began. In that case it only waits and then
         // refreshes the counter.
-        StartCoroutine(Relaoding_Gun());
+        StartCoroutine(Reloading_Gun());
 
     }
 
 
-    IEnumerator Relaoding_Gun()
+    IEnumerator Reloading_Gun()
     {
         int Weapon = Soldier_Anim.GetInteger("Weapon");
         yield return new WaitForSeconds(Reload);

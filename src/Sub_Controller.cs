@@ -43,10 +43,10 @@ public class Sub_Controller : MonoBehaviour {
     }
     public void Player_Throw_Gernade()
     {
-        Player.GetComponent<Player_Controller>().GernadeThrowing();
+        Player.GetComponent<Player_Controller>().GrenadeThrowing();
     }
     public void Stop_Player_Throw_Gernade()
     {
-        Player.GetComponent<Player_Controller>().GernadeStopThrowing();
+        Player.GetComponent<Player_Controller>().GrenadeStopThrowing();
     }
 }
