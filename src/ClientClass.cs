@@ -15,7 +15,6 @@ public class ClientClass : MonoBehaviour {
 	}
 
 	void Start(){
-		EnemyType ET = EnemyType.Enemy1;
 
 
 	}

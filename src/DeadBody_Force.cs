@@ -21,7 +21,7 @@ public class DeadBody_Force : MonoBehaviour {
 		} else if (!Enemy.GetComponent<Enemy_Controller>().Exploded) {
 			// With weapon 2, force grows 500 per secondary weapon step, 1 gives 2500 up to 4
 			// giving 4000; other values add no force.
-			if(Anim.GetComponent<Animator>().GetInteger("Weapon") == 2){
+			if(Anim.GetInteger("Weapon") == 2){
 				switch (Player.GetComponent<Player_Controller> ().Player_Sec_Weapon) {
 				case 1:
 					gameObject.GetComponent<Rigidbody> ().AddExplosionForce (2500.0f, Player.transform.position, 12.0f, 0.0f, ForceMode.Force);
