@@ -306,7 +306,7 @@ public class Player_Controller : MonoBehaviour {
         Soldier_Anim.SetBool("Walk", false);
         Soldier_Anim.SetLayerWeight(1, 0f);
 
-        // This cancels any pending Invoke of Right, although nothing shown here schedules one.
+        // This cancels any pending Invoke of Right, although nothing schedules one.
         CancelInvoke("Right");
     }
 
