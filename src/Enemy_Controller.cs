@@ -92,7 +92,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 50;
 		          BulletDamage = 3;
 		          AnimSpeed = 1f;
-		          foreach (Transform Flash in EnemyWeapon [0].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") PistolMuzzleFlash = Flash.gameObject;
+		          PistolMuzzleFlash = Weapon_MuzzleFlash (EnemyWeapon [0]);
 		          PistolMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -125,7 +125,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          BulletDamage = 7;
 		          AnimSpeed = 0.8f;
-		          foreach (Transform Flash in EnemyWeapon [2].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
+		          RifleMuzzleFlash = Weapon_MuzzleFlash (EnemyWeapon [2]);
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -142,7 +142,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          Fire       = 2;
 		          BulletDamage = 8;
-		          foreach (Transform Flash in EnemyWeapon [3].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
+		          RifleMuzzleFlash = Weapon_MuzzleFlash (EnemyWeapon [3]);
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -159,7 +159,7 @@ public class Enemy_Controller : MonoBehaviour
 		          Life       = 100;
 		          BulletDamage = 10;
 		          AnimSpeed = 1.2f;
-		          foreach (Transform Flash in EnemyWeapon [4].GetComponentsInChildren <Transform> (true)) if (Flash.gameObject.tag == "Enemy_MuzzleFlash") RifleMuzzleFlash = Flash.gameObject;
+		          RifleMuzzleFlash = Weapon_MuzzleFlash (EnemyWeapon [4]);
 		          RifleMuzzleFlash.SetActive (false);
                   Enemy_Texture();
 		          break;
@@ -171,6 +171,15 @@ public class Enemy_Controller : MonoBehaviour
           Enemy_Life();
 
     	  }
+
+    // The "Enemy_MuzzleFlash"-tagged object under this enemy's own weapon, hidden or not.
+    GameObject Weapon_MuzzleFlash(GameObject Weapon)
+    {
+        GameObject Flash = null;
+        foreach (Transform Child in Weapon.GetComponentsInChildren<Transform>(true))
+            if (Child.gameObject.tag == "Enemy_MuzzleFlash") Flash = Child.gameObject;
+        return Flash;
+    }
 
     void Enemy_Texture()
     {
