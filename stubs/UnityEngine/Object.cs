@@ -70,9 +70,6 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.Active().FirstOrDefault(g => g.name == name);
-        public static GameObject FindWithTag(string tag) => Engine.Active().FirstOrDefault(g => g.tag == tag);
-
-        public void SendMessage(string methodName, object value = null) => Send(methodName, value);
 
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
